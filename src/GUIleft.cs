@@ -68,6 +68,12 @@ public class GUIleft : MonoBehaviour
 		}
 	}
 	
+	// Runs only while the button is shown.
+	public virtual void Update ()
+	{
+		GUIup.playerCar ().TL = GUIup.touched (gameObject);
+	}
+	
 	public virtual void Main ()
 	{
 	}

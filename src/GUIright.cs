@@ -65,6 +65,12 @@ public class GUIright : MonoBehaviour
 		}
 	}
 	
+	// Runs only while the button is shown.
+	public virtual void Update ()
+	{
+		GUIup.playerCar ().TR = GUIup.touched (gameObject);
+	}
+	
 	public virtual void Main ()
 	{
 	}

@@ -61,6 +61,28 @@ public class GUIup : MonoBehaviour
 		}
 	}
 	
+	/// <summary>
+	/// True while a touch is on the button's texture; the buttons hold the player car's flag with it.
+	/// </summary>
+	public static bool touched (GameObject button)
+	{
+		foreach (Touch touch in Input.touches) {
+			if (((GUITexture)/*as*/button.GetComponent ("GUITexture")).HitTest (touch.position))
+				return true;
+		}
+		return false;
+	}
+
+	public static carControl playerCar ()
+	{
+		return (carControl)GameObject.FindGameObjectWithTag ("playerCar").GetComponent (typeof(carControl));
+	}
+
+	public virtual void Update ()
+	{
+		playerCar ().FW = touched (gameObject);
+	}
+	
 	public virtual void Main ()
 	{
 	}

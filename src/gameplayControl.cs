@@ -55,9 +55,10 @@ private Rect  windowRect  =  new Rect(Screen.width / 4, Screen.height / 4, Scree
             GUILayout.BeginHorizontal();
             GUILayout.FlexibleSpace();
             if (GUILayout.Button("GO", GUILayout.Width(Screen.width / 10), GUILayout.Height(Screen.height / 15))) {
-                // Clearing START lets Update begin timing once started is also set, and shows the
-                // reset button.
+                // Clearing START and setting started lets Update begin timing, and shows the reset
+                // button.
                 START = false;
+                started = true;
             }
             GUILayout.FlexibleSpace();
             GUILayout.EndHorizontal();
@@ -382,7 +383,7 @@ private Prop  propScript  = null;
                 }
             }
         }
-        // The clock runs only after something sets started and before finished, and never while a
+        // The clock runs only after GO sets started and before finished, and never while a
         // window is open.
         if (!(PAUSE || END || START || FAIL || !started || finished)) {
             gameTime += Time.deltaTime;

@@ -214,6 +214,7 @@ public class JobTests : Play
     {
         Load("level1");
         Assert.False(Shows("[reset]"));
+        Assert.Equal(3, GUI.drawn.FindAll(s => s == "(heart)").Count);
         Click("GO");
         SetClock(64.98f);
         gameplayControl.lives = 2;

@@ -31,8 +31,8 @@ public static class Program
         Run(1, "Escape");
         Input.keys.Clear();
         Click("GO", 2, "GO again");
-        Touch(car, "coin");
-        Touch(car, "checkpoint1");
+        Pass(car, "coin");
+        Pass(car, "checkpoint1");
         Console.WriteLine("coins picked up: " + gameplayControl.earnedCoins + ", last checkpoint: " + car.lastResetPoint);
         Run(200, "");
         Input.axes["Gas"] = 0;
@@ -75,7 +75,7 @@ public static class Program
         Run(frames, step);
     }
 
-    static void Touch(carControl car, string trigger)
+    static void Pass(carControl car, string trigger)
     {
         car.gameObject.SendMessage("OnTriggerEnter", GameObject.Find(trigger).GetComponent<Collider>());
     }

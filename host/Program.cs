@@ -14,7 +14,7 @@ public static class Program
         Engine.Load("boot");
         Run(1, "boot screen");
         Run(20, "");
-        carControl car = (carControl)GameObject.FindGameObjectWithTag("playerCar").GetComponent(typeof(carControl));
+        carControl car = GUIup.playerCar();
         Console.WriteLine("main menu: " + car.name + " on display, brake " + car.wfl.brakeTorque + ", engine volume " + car.engineAudio.volume);
         // Stands in for the menu's choice of the timed stage.
         DATA.levelToLoad = "level1";
@@ -23,7 +23,7 @@ public static class Program
         Run(1, "stage loading screen");
         Run(20, "start window");
         Click("GO", 1, "");
-        car = (carControl)GameObject.FindGameObjectWithTag("playerCar").GetComponent(typeof(carControl));
+        car = GUIup.playerCar();
         Input.axes["Gas"] = 1;
         Run(100, "after 2 s of gas");
         Console.WriteLine(car.name + " at " + car.GetComponent<Rigidbody>().velocity.magnitude.ToString("0.0") + " m/s");
@@ -47,7 +47,7 @@ public static class Program
         {
             Run(10, "tournament stage " + stage);
             Click("GO", 50, "");
-            GameObject.Find("finish").SendMessage("OnTriggerEnter", GameObject.FindGameObjectWithTag("playerCar").GetComponent<Collider>());
+            GameObject.Find("finish").SendMessage("OnTriggerEnter", GUIup.playerCar().GetComponent<Collider>());
             Run(1, "finish window");
             Run(110, "");
             Console.WriteLine("tournament score so far: " + Prop.pScore);

@@ -50,7 +50,7 @@ public abstract class Play
         Engine.Frame();
     }
 
-    protected static carControl Car { get { return (carControl)GameObject.FindGameObjectWithTag("playerCar").GetComponent(typeof(carControl)); } }
+    protected static carControl Car { get { return GUIup.playerCar(); } }
     protected static gameplayControl Control { get { return (gameplayControl)GameObject.Find("GENERAL").GetComponent(typeof(gameplayControl)); } }
 
     /// <summary>The car drives into the named trigger.</summary>

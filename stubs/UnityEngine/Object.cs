@@ -31,7 +31,7 @@ namespace UnityEngine
         public string tag = "Untagged";
         public Transform transform;
         public bool activeSelf = true;
-        public readonly List<Component> components = new List<Component>();
+        internal readonly List<Component> components = new List<Component>();
         internal Func<GameObject> prefab;
 
         /// <summary>New objects go into the open scene, unless a prefab is being built.</summary>

@@ -15,8 +15,8 @@ public class GUIright : MonoBehaviour
 			if (Screen.width > 500) {
 				((GUITexture)/*as*/gameObject.GetComponent("GUITexture")).pixelInset = new Rect (0, 0, Screen.width / 8, Screen.width / 8);
 				// One button width plus 10 from the right edge, leaving a 10-pixel gap past the
-				// left button. At width 800: 400-100+10 = 310.
-				int i = Screen.width / 2 - Screen.width / 8 + 10;
+				// left button. At width 800: 400-100-10 = 290.
+				int i = Screen.width / 2 - Screen.width / 8 - 10;
 				Rect r = ((GUITexture)/*as*/gameObject.GetComponent("GUITexture")).pixelInset;
 				(r).x = i;
 				((GUITexture)/*as*/gameObject.GetComponent("GUITexture")).pixelInset = r;

@@ -149,7 +149,7 @@ public class carControl : MonoBehaviour
             taillightsOff();
             SetMotorTorque((torque + boostTorque));
         }
-        else if ((Input.GetAxis("Brake") == 1||BW) && (speed <= -maxSpeed + boostSpeed) == false && (speed >= 1f) == false)
+        else if ((Input.GetAxis("Brake") == 1||BW) && (speed <= -maxSpeed - boostSpeed) == false && (speed >= 1f) == false)
         {
             SetBrakeTorque((object)0);
             taillightsOff();

@@ -33,7 +33,7 @@ private int  winnings  =  0;
 /// Shared by all four windows, so a window dragged or resized keeps that rect when the next one
 /// opens.
 /// </summary>
-private Rect  windowRect  =  new Rect(Screen.width / 4, Screen.height / 4, Screen.width / 2, Screen.height / 2);
+private Rect  windowRect;
     /// <summary>
     /// Window 0 is start, 1 is pause, 2 is finish and 3 is fail; OnGUI picks the id from the state
     /// flags.
@@ -358,6 +358,7 @@ public AudioSource  audioMusic  = null;
         alignLeft.fontSize = Screen.width / 45;
         gameplaySkin.label.fontSize = Screen.width / 45;
         gameplaySkin.button.fontSize = Screen.width / 35;
+        windowRect = new Rect(Screen.width / 4, Screen.height / 4, Screen.width / 2, Screen.height / 2);
         if (DATA.optMusic == 1) {
             audioMusic.volume = 0.4f;
             audioMusic.Play();
@@ -387,8 +388,8 @@ private Prop  propScript  = null;
         // window is open.
         if (!(PAUSE || END || START || FAIL || !started || finished)) {
             gameTime += Time.deltaTime;
-            minutes = (int)(gameTime / 60);
-            seconds = gameTime % 60;
+            minutes = (int)(Mathf.Round(gameTime * 10) / 600);
+            seconds = Mathf.Round(gameTime * 10) / 10 % 60;
             // Rounds to tenths. Example: 75.34 s gives minutes 1 and seconds 15.3, shown as
             // "1:15.3"; 65.0 s shows "1:05.0".
             seconds = Mathf.Round(seconds * 10) / 10;

@@ -41,7 +41,7 @@ public class JobTests : Play
     {
         Start("level1");
         Assert.Equal(new Rect(180, -230, 100, 100), ((GUITexture)GameObject.Find("btnLeft").GetComponent("GUITexture")).pixelInset);
-        Assert.Equal(new Rect(310, -230, 100, 100), ((GUITexture)GameObject.Find("btnRight").GetComponent("GUITexture")).pixelInset);
+        Assert.Equal(new Rect(290, -230, 100, 100), ((GUITexture)GameObject.Find("btnRight").GetComponent("GUITexture")).pixelInset);
         Assert.Equal(new Rect(-390, -120, 100, 100), ((GUITexture)GameObject.Find("btnUp").GetComponent("GUITexture")).pixelInset);
         Input.touches = new[] { new Touch { position = new Vector2(750, 50) }, new Touch { position = new Vector2(50, 170) } };
         Engine.Frames(2);

@@ -114,7 +114,7 @@ public class carControl : MonoBehaviour
         speed = speed * 60 / 1000;
         // When reversing faster than 1 km/h, the camera swings round by 180 degrees to face
         // backwards.
-        if ((speed >= -1f) == false)
+        if (speed < -1f)
             CameraSwingman.angleAdjust = 180;
         else
             CameraSwingman.angleAdjust = 0;
@@ -122,9 +122,9 @@ public class carControl : MonoBehaviour
         // Grip scales down with body speed: full stiffness up to 1 m/s, then a line from 0.89 at 1
         // m/s down to 0.24 at 7 m/s, and a flat 0.24 above that. At 4 m/s it gives -0.10857 * 4 +
         // 1 ≈ 0.566.
-        if ((GetComponent<Rigidbody>().velocity.magnitude <= 7) == false)
+        if (GetComponent<Rigidbody>().velocity.magnitude > 7)
             SetStifness(0.24f);
-        else if ((GetComponent<Rigidbody>().velocity.magnitude <= 1) == false)
+        else if (GetComponent<Rigidbody>().velocity.magnitude > 1)
             SetStifness((-0.10857143f * GetComponent<Rigidbody>().velocity.magnitude + 1));
         else
             SetStifness((float)1);
@@ -143,24 +143,24 @@ public class carControl : MonoBehaviour
             SetBrakeTorque((object)50);
             taillightsOn();
         }
-        else if ((Input.GetAxis("Gas") == 1||FW) && (speed >= maxSpeed + boostSpeed) == false && (speed <= -1f) == false)
+        else if ((Input.GetAxis("Gas") == 1||FW) && speed < maxSpeed + boostSpeed && speed > -1f)
         {
             SetBrakeTorque((object)0);
             taillightsOff();
             SetMotorTorque((torque + boostTorque));
         }
-        else if ((Input.GetAxis("Brake") == 1||BW) && (speed <= -maxSpeed - boostSpeed) == false && (speed >= 1f) == false)
+        else if ((Input.GetAxis("Brake") == 1||BW) && speed > -maxSpeed - boostSpeed && speed < 1f)
         {
             SetBrakeTorque((object)0);
             taillightsOff();
             SetMotorTorque((-torque - boostTorque));
         }
-        else if ((Input.GetAxis("Gas") == 1||FW) && (speed >= 0) == false)
+        else if ((Input.GetAxis("Gas") == 1||FW) && speed < 0)
         {
             SetBrakeTorque((object)50);
             taillightsOn();
         }
-        else if ((Input.GetAxis("Brake") == 1||BW) && (speed <= 0) == false)
+        else if ((Input.GetAxis("Brake") == 1||BW) && speed > 0)
         {
             SetBrakeTorque((object)50);
             taillightsOn();
@@ -188,14 +188,14 @@ public class carControl : MonoBehaviour
                 taillightsOn();
                 SetBrakeTorque((object)50);
             }
-            else if (Input.acceleration.x > 0.1f || (Input.acceleration.x >= -0.1f) == false)
+            else if (Input.acceleration.x > 0.1f || Input.acceleration.x < -0.1f)
             {
-                if ((Input.acceleration.x * 30 <= 30f) == false)
+                if (Input.acceleration.x * 30 > 30f)
                 {
                     wfl.steerAngle = 30f;
                     wfr.steerAngle = 30f;
                 }
-                else if ((Input.acceleration.x * 30 >= -30f) == false)
+                else if (Input.acceleration.x * 30 < -30f)
                 {
                     wfl.steerAngle = -30f;
                     wfr.steerAngle = -30f;
@@ -228,7 +228,7 @@ public class carControl : MonoBehaviour
             }
             else if (Input.GetAxis("Horizontal") == 1 || (TR && !TL))
             {
-                if ((wfl.steerAngle >= 30f) == false)
+                if (wfl.steerAngle < 30f)
                 {
                     // The right wheel copies the left wheel's new angle plus another step, so in
                     // this mode the two front wheels can differ by one step.
@@ -238,7 +238,7 @@ public class carControl : MonoBehaviour
             }
             else if (Input.GetAxis("Horizontal") == -1 || (!TR && TL))
             {
-                if ((wfl.steerAngle <= -30f) == false)
+                if (wfl.steerAngle > -30f)
                 {
                     wfl.steerAngle = wfl.steerAngle - steerValue;
                     wfr.steerAngle = wfl.steerAngle - steerValue;
@@ -248,17 +248,17 @@ public class carControl : MonoBehaviour
             {
                 // Inside ±5 degrees the wheels snap straight. Outside that band they ease back
                 // toward centre by 4 degrees per tick.
-                if ((wfl.steerAngle >= 5f) == false && (wfl.steerAngle <= -5f) == false)
+                if (wfl.steerAngle < 5f && wfl.steerAngle > -5f)
                 {
                     wfl.steerAngle = (float)0;
                     wfr.steerAngle = (float)0;
                 }
-                else if ((wfl.steerAngle <= 0) == false)
+                else if (wfl.steerAngle > 0)
                 {
                     wfl.steerAngle = wfl.steerAngle - 4f;
                     wfr.steerAngle = wfl.steerAngle - 4f;
                 }
-                else if ((wfl.steerAngle >= 0) == false)
+                else if (wfl.steerAngle < 0)
                 {
                     wfl.steerAngle = wfl.steerAngle + 4f;
                     wfr.steerAngle = wfl.steerAngle + 4f;
@@ -351,7 +351,7 @@ public class carControl : MonoBehaviour
     {
         float a;
         a = default(float);
-        if ((v >= 0) == false)
+        if (v < 0)
             a = (v * -1);
         else
             a = (v);
@@ -359,11 +359,11 @@ public class carControl : MonoBehaviour
             engineAudio.volume = 0;
         else
             engineAudio.volume = 1f;
-        if ((a >= 1f) == false)
+        if (a < 1f)
         engineAudio.pitch = 0.45f;
-        else if ((a <= 1f || a >= 20f) == false)
+        else if (a > 1f && a < 20f)
             engineAudio.pitch = (0.04210526f * a + 0.45789474f);
-        else if ((a <= 20f) == false)
+        else if (a > 20f)
             engineAudio.pitch = 1.3f;
     }
 
@@ -470,7 +470,7 @@ public class carControl : MonoBehaviour
         UnityEngine.ContactPoint[] contacts = collision.contacts;
         for (int i = 0; i < contacts.Length; i++)
         {
-            if ((contacts[i].thisCollider.name == "body" || contacts[i].thisCollider.name == "c1" || contacts[i].thisCollider.name == "c2") == false)
+            if (contacts[i].thisCollider.name != "body" && contacts[i].thisCollider.name != "c1" && contacts[i].thisCollider.name != "c2")
                 continue;
             bumpAudio.Play();
         }
@@ -540,7 +540,7 @@ public class carControl : MonoBehaviour
             boostTorque = 8;
             onInstantBoost++;
             yield return new UnityEngine.WaitForSeconds(3f);
-            if ((onInstantBoost == 1) != false)
+            if (onInstantBoost == 1)
             {
                 boostSpeed = 0;
                 boostTorque = 0;
@@ -553,7 +553,7 @@ public class carControl : MonoBehaviour
         {
             onInstantBoost++;
             yield return new UnityEngine.WaitForSeconds(3f);
-            if ((onInstantBoost == 1) != false)
+            if (onInstantBoost == 1)
             {
                 boostSpeed = 0;
                 boostTorque = 0;

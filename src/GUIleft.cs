@@ -16,55 +16,55 @@ public class GUIleft : MonoBehaviour
 			// Only wide screens resize the button to width/8 square; narrower screens keep the
 			// inset size already set on the texture.
 			if (Screen.width > 500) {
-				((GUITexture)/*as*/gameObject.GetComponent("GUITexture")).pixelInset = new Rect (0, 0, Screen.width / 8, Screen.width / 8);
+				GetComponent<GUITexture>().pixelInset = new Rect (0, 0, Screen.width / 8, Screen.width / 8);
 				// Sits two button widths plus 20 in from the right edge, left of the right button.
 				// At width 800: 400-200-20 = 180.
 				int x = Screen.width / 2 - Screen.width / 8 * 2 - 20;
-				Rect xx = ((GUITexture)/*as*/gameObject.GetComponent("GUITexture")).pixelInset;
+				Rect xx = GetComponent<GUITexture>().pixelInset;
 				(xx).x = x;
-				((GUITexture)/*as*/gameObject.GetComponent("GUITexture")).pixelInset = xx;
+				GetComponent<GUITexture>().pixelInset = xx;
 				// Pixel inset is measured from screen centre, so this is 10 pixels above the
 				// bottom edge.
 				int y = -Screen.height / 2 + 10;
-				Rect yy = ((GUITexture)/*as*/gameObject.GetComponent("GUITexture")).pixelInset;
+				Rect yy = GetComponent<GUITexture>().pixelInset;
 				(yy).y = y;
-				((GUITexture)/*as*/gameObject.GetComponent("GUITexture")).pixelInset = yy;
+				GetComponent<GUITexture>().pixelInset = yy;
 			} else {
 				// Fixed offset for screens of width 500 or less, 220 in from the right edge.
 				int x = Screen.width / 2 - 220;
-				Rect xx = ((GUITexture)/*as*/gameObject.GetComponent("GUITexture")).pixelInset;
+				Rect xx = GetComponent<GUITexture>().pixelInset;
 				(xx).x = x;
-				((GUITexture)/*as*/gameObject.GetComponent("GUITexture")).pixelInset = xx;
+				GetComponent<GUITexture>().pixelInset = xx;
 				int y = -Screen.height / 2 + 10;
-				Rect yy = ((GUITexture)/*as*/gameObject.GetComponent("GUITexture")).pixelInset;
+				Rect yy = GetComponent<GUITexture>().pixelInset;
 				(yy).y = y;
-				((GUITexture)/*as*/gameObject.GetComponent("GUITexture")).pixelInset = yy;
+				GetComponent<GUITexture>().pixelInset = yy;
 			}
 		} else {
 			if (Screen.width > 500) {
-				((GUITexture)/*as*/gameObject.GetComponent("GUITexture")).pixelInset = new Rect (0, 0, Screen.width / 8, Screen.width / 8);
+				GetComponent<GUITexture>().pixelInset = new Rect (0, 0, Screen.width / 8, Screen.width / 8);
 				int x = -Screen.width / 2 + 10;
-				Rect xx = ((GUITexture)/*as*/gameObject.GetComponent("GUITexture")).pixelInset;
+				Rect xx = GetComponent<GUITexture>().pixelInset;
 				(xx).x = x;
-				((GUITexture)/*as*/gameObject.GetComponent("GUITexture")).pixelInset = xx;
+				GetComponent<GUITexture>().pixelInset = xx;
 				int y = -Screen.height / 2 + 10;
-				Rect yy = ((GUITexture)/*as*/gameObject.GetComponent("GUITexture")).pixelInset;
+				Rect yy = GetComponent<GUITexture>().pixelInset;
 				(yy).y = y;
-				((GUITexture)/*as*/gameObject.GetComponent("GUITexture")).pixelInset = yy;
+				GetComponent<GUITexture>().pixelInset = yy;
 			} else {
 				int x = -Screen.width / 2 + 10;
-				Rect xx = ((GUITexture)/*as*/gameObject.GetComponent("GUITexture")).pixelInset;
+				Rect xx = GetComponent<GUITexture>().pixelInset;
 				(xx).x = x;
-				((GUITexture)/*as*/gameObject.GetComponent("GUITexture")).pixelInset = xx;
+				GetComponent<GUITexture>().pixelInset = xx;
 				int y = -Screen.height / 2 + 10;
-				Rect yy = ((GUITexture)/*as*/gameObject.GetComponent("GUITexture")).pixelInset;
+				Rect yy = GetComponent<GUITexture>().pixelInset;
 				(yy).y = y;
-				((GUITexture)/*as*/gameObject.GetComponent("GUITexture")).pixelInset = yy;
+				GetComponent<GUITexture>().pixelInset = yy;
 			}
 		}
 		// Hidden unless steering mode 2 is chosen; the placement above still runs first.
 		if (DATA.optSteerMode != 2) {
-			((Component)/*as*/((Component)/*as*/gameObject.GetComponent("GUITexture"))).gameObject.SetActive(false);
+			gameObject.SetActive(false);
 		}
 	}
 	

@@ -13,55 +13,55 @@ public class GUIright : MonoBehaviour
 			// Only wide screens resize the button to width/8 square; narrower screens keep the
 			// inset size already set on the texture.
 			if (Screen.width > 500) {
-				((GUITexture)/*as*/gameObject.GetComponent("GUITexture")).pixelInset = new Rect (0, 0, Screen.width / 8, Screen.width / 8);
+				GetComponent<GUITexture>().pixelInset = new Rect (0, 0, Screen.width / 8, Screen.width / 8);
 				// One button width plus 10 from the right edge, leaving a 10-pixel gap past the
 				// left button. At width 800: 400-100-10 = 290.
 				int i = Screen.width / 2 - Screen.width / 8 - 10;
-				Rect r = ((GUITexture)/*as*/gameObject.GetComponent("GUITexture")).pixelInset;
+				Rect r = GetComponent<GUITexture>().pixelInset;
 				(r).x = i;
-				((GUITexture)/*as*/gameObject.GetComponent("GUITexture")).pixelInset = r;
+				GetComponent<GUITexture>().pixelInset = r;
 				int t = -Screen.height / 2 + 10;
-				Rect v = ((GUITexture)/*as*/gameObject.GetComponent("GUITexture")).pixelInset;
+				Rect v = GetComponent<GUITexture>().pixelInset;
 				(v).y = t;
-				((GUITexture)/*as*/gameObject.GetComponent("GUITexture")).pixelInset = v;
+				GetComponent<GUITexture>().pixelInset = v;
 			} else {
 				// Fixed offset for narrow screens, 110 left of the right edge.
 				int i = Screen.width / 2 - 110;
-				Rect r = ((GUITexture)/*as*/gameObject.GetComponent("GUITexture")).pixelInset;
+				Rect r = GetComponent<GUITexture>().pixelInset;
 				(r).x = i;
-				((GUITexture)/*as*/gameObject.GetComponent("GUITexture")).pixelInset = r;
+				GetComponent<GUITexture>().pixelInset = r;
 				int t = -Screen.height / 2 + 10;
-				Rect v = ((GUITexture)/*as*/gameObject.GetComponent("GUITexture")).pixelInset;
+				Rect v = GetComponent<GUITexture>().pixelInset;
 				(v).y = t;
-				((GUITexture)/*as*/gameObject.GetComponent("GUITexture")).pixelInset = v;
+				GetComponent<GUITexture>().pixelInset = v;
 			}
 		} else {
 			if (Screen.width > 500) {
-				((GUITexture)/*as*/gameObject.GetComponent("GUITexture")).pixelInset = new Rect (0, 0, Screen.width / 8, Screen.width / 8);
+				GetComponent<GUITexture>().pixelInset = new Rect (0, 0, Screen.width / 8, Screen.width / 8);
 				// One button width plus 10 right of the left edge, just right of the left button.
 				// At width 800: -400+100+10 = -290.
 				int w = -Screen.width / 2 + Screen.width / 8 + 10;
-				Rect x = ((GUITexture)/*as*/gameObject.GetComponent("GUITexture")).pixelInset;
+				Rect x = GetComponent<GUITexture>().pixelInset;
 				(x).x = w;
-				((GUITexture)/*as*/gameObject.GetComponent("GUITexture")).pixelInset = x;
+				GetComponent<GUITexture>().pixelInset = x;
 				int y = -Screen.height / 2 + 10;
-				Rect z = ((GUITexture)/*as*/gameObject.GetComponent("GUITexture")).pixelInset;
+				Rect z = GetComponent<GUITexture>().pixelInset;
 				(z).y = y;
-				((GUITexture)/*as*/gameObject.GetComponent("GUITexture")).pixelInset = z;
+				GetComponent<GUITexture>().pixelInset = z;
 			} else {
 				int w = -Screen.width / 2 + 110;
-				Rect x = ((GUITexture)/*as*/gameObject.GetComponent("GUITexture")).pixelInset;
+				Rect x = GetComponent<GUITexture>().pixelInset;
 				(x).x = w;
-				((GUITexture)/*as*/gameObject.GetComponent("GUITexture")).pixelInset = x;
+				GetComponent<GUITexture>().pixelInset = x;
 				int y = -Screen.height / 2 + 10;
-				Rect z = ((GUITexture)/*as*/gameObject.GetComponent("GUITexture")).pixelInset;
+				Rect z = GetComponent<GUITexture>().pixelInset;
 				(z).y = y;
-				((GUITexture)/*as*/gameObject.GetComponent("GUITexture")).pixelInset = z;
+				GetComponent<GUITexture>().pixelInset = z;
 			}
 		}
 		// Hidden unless steering mode 2 is chosen.
 		if (DATA.optSteerMode != 2) {
-			((Component)/*as*/((Component)/*as*/gameObject.GetComponent("GUITexture"))).gameObject.SetActive(false);
+			gameObject.SetActive(false);
 		}
 	}
 	

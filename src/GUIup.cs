@@ -13,50 +13,50 @@ public class GUIup : MonoBehaviour
 		// otherwise.
 		if (DATA.optSteerPos == 1) {
 			if (Screen.width > 500) {
-				((GUITexture)/*as*/gameObject.GetComponent("GUITexture")).pixelInset = new Rect (0, 0, Screen.width / 8, Screen.width / 8);
+				GetComponent<GUITexture>().pixelInset = new Rect (0, 0, Screen.width / 8, Screen.width / 8);
 				int i = -Screen.width / 2 + 10;
-				Rect r = ((GUITexture)/*as*/gameObject.GetComponent("GUITexture")).pixelInset;
+				Rect r = GetComponent<GUITexture>().pixelInset;
 				(r).x = i;
-				((GUITexture)/*as*/gameObject.GetComponent("GUITexture")).pixelInset = r;
+				GetComponent<GUITexture>().pixelInset = r;
 				// Raised one button width plus 20 above the bottom edge. Narrow screens use the
 				// same formula, so their height still scales with width.
 				int t = -Screen.height / 2 + Screen.width / 8 + 20;
-				Rect v = ((GUITexture)/*as*/gameObject.GetComponent("GUITexture")).pixelInset;
+				Rect v = GetComponent<GUITexture>().pixelInset;
 				(v).y = t;
-				((GUITexture)/*as*/gameObject.GetComponent("GUITexture")).pixelInset = v;
+				GetComponent<GUITexture>().pixelInset = v;
 			} else {
 				int i = -Screen.width / 2 + 10;
-				Rect r = ((GUITexture)/*as*/gameObject.GetComponent("GUITexture")).pixelInset;
+				Rect r = GetComponent<GUITexture>().pixelInset;
 				(r).x = i;
-				((GUITexture)/*as*/gameObject.GetComponent("GUITexture")).pixelInset = r;
+				GetComponent<GUITexture>().pixelInset = r;
 				int t = -Screen.height / 2 + Screen.width / 8 + 20;
-				Rect v = ((GUITexture)/*as*/gameObject.GetComponent("GUITexture")).pixelInset;
+				Rect v = GetComponent<GUITexture>().pixelInset;
 				(v).y = t;
-				((GUITexture)/*as*/gameObject.GetComponent("GUITexture")).pixelInset = v;
+				GetComponent<GUITexture>().pixelInset = v;
 			}
 		} else {
 			if (Screen.width > 500) {
-				((GUITexture)/*as*/gameObject.GetComponent("GUITexture")).pixelInset = new Rect (0, 0, Screen.width / 8, Screen.width / 8);
+				GetComponent<GUITexture>().pixelInset = new Rect (0, 0, Screen.width / 8, Screen.width / 8);
 				// One button width plus 10 in from the right edge. At width 800: 400-100-10 = 290.
 				int w = Screen.width / 2 - Screen.width / 8 - 10;
-				Rect x = ((GUITexture)/*as*/gameObject.GetComponent("GUITexture")).pixelInset;
+				Rect x = GetComponent<GUITexture>().pixelInset;
 				(x).x = w;
-				((GUITexture)/*as*/gameObject.GetComponent("GUITexture")).pixelInset = x;
+				GetComponent<GUITexture>().pixelInset = x;
 				int y = -Screen.height / 2 + 20 + Screen.width / 8;
-				Rect z = ((GUITexture)/*as*/gameObject.GetComponent("GUITexture")).pixelInset;
+				Rect z = GetComponent<GUITexture>().pixelInset;
 				(z).y = y;
-				((GUITexture)/*as*/gameObject.GetComponent("GUITexture")).pixelInset = z;
+				GetComponent<GUITexture>().pixelInset = z;
 			} else {
 				int w = Screen.width / 2 - 110;
-				Rect x = ((GUITexture)/*as*/gameObject.GetComponent("GUITexture")).pixelInset;
+				Rect x = GetComponent<GUITexture>().pixelInset;
 				(x).x = w;
-				((GUITexture)/*as*/gameObject.GetComponent("GUITexture")).pixelInset = x;
+				GetComponent<GUITexture>().pixelInset = x;
 				// Narrow screens with the other layout use a fixed 110 above the bottom edge
 				// instead of a width-based height.
 				int y = -Screen.height / 2 + 110;
-				Rect z = ((GUITexture)/*as*/gameObject.GetComponent("GUITexture")).pixelInset;
+				Rect z = GetComponent<GUITexture>().pixelInset;
 				(z).y = y;
-				((GUITexture)/*as*/gameObject.GetComponent("GUITexture")).pixelInset = z;
+				GetComponent<GUITexture>().pixelInset = z;
 			}
 		}
 	}
@@ -67,7 +67,7 @@ public class GUIup : MonoBehaviour
 	public static bool touched (GameObject button)
 	{
 		foreach (Touch touch in Input.touches) {
-			if (((GUITexture)/*as*/button.GetComponent ("GUITexture")).HitTest (touch.position))
+			if (button.GetComponent<GUITexture> ().HitTest (touch.position))
 				return true;
 		}
 		return false;

@@ -55,7 +55,7 @@ public class carControl : MonoBehaviour
             gameplayScript = ((gameplayControl)GameObject.FindGameObjectWithTag("GENERAL").GetComponent(typeof(gameplayControl)));
         if (Application.loadedLevelName == "mainMenu")
         {
-            SetBrakeTorque((object)500000);
+            SetBrakeTorque(500000);
             engineAudio.volume = 0;
             engineAudio.Stop();
         }
@@ -125,50 +125,50 @@ public class carControl : MonoBehaviour
         if (GetComponent<Rigidbody>().velocity.magnitude > 7)
             SetStifness(0.24f);
         else if (GetComponent<Rigidbody>().velocity.magnitude > 1)
-            SetStifness((-0.10857143f * GetComponent<Rigidbody>().velocity.magnitude + 1));
+            SetStifness(-0.10857143f * GetComponent<Rigidbody>().velocity.magnitude + 1);
         else
-            SetStifness((float)1);
+            SetStifness(1);
         // Step per physics tick for button steering in mode 2. It is reset every tick, so the
         // value here is the only one that applies.
         steerValue = 2f;
         if (gameplayControl.FAIL || gameplayControl.noCONTROL)
         {
-            SetMotorTorque((float)0);
-            SetBrakeTorque((object)50);
+            SetMotorTorque(0);
+            SetBrakeTorque(50);
             taillightsOff();
         }
         else if (gameplayControl.END || gameplayControl.START)
         {
-            SetMotorTorque((float)0);
-            SetBrakeTorque((object)50);
+            SetMotorTorque(0);
+            SetBrakeTorque(50);
             taillightsOn();
         }
         else if ((Input.GetAxis("Gas") == 1||FW) && speed < maxSpeed + boostSpeed && speed > -1f)
         {
-            SetBrakeTorque((object)0);
+            SetBrakeTorque(0);
             taillightsOff();
-            SetMotorTorque((torque + boostTorque));
+            SetMotorTorque(torque + boostTorque);
         }
         else if ((Input.GetAxis("Brake") == 1||BW) && speed > -maxSpeed - boostSpeed && speed < 1f)
         {
-            SetBrakeTorque((object)0);
+            SetBrakeTorque(0);
             taillightsOff();
-            SetMotorTorque((-torque - boostTorque));
+            SetMotorTorque(-torque - boostTorque);
         }
         else if ((Input.GetAxis("Gas") == 1||FW) && speed < 0)
         {
-            SetBrakeTorque((object)50);
+            SetBrakeTorque(50);
             taillightsOn();
         }
         else if ((Input.GetAxis("Brake") == 1||BW) && speed > 0)
         {
-            SetBrakeTorque((object)50);
+            SetBrakeTorque(50);
             taillightsOn();
         }
         else
         {
-            SetMotorTorque((float)0);
-            SetBrakeTorque((object)0);
+            SetMotorTorque(0);
+            SetBrakeTorque(0);
             taillightsOff();
         }
         // Steering modes: 1 is tilt, 2 is buttons or keys easing toward a target, and 3 copies
@@ -178,15 +178,15 @@ public class carControl : MonoBehaviour
         {
             if (gameplayControl.FAIL || gameplayControl.noCONTROL)
             {
-                SetMotorTorque((float)0);
+                SetMotorTorque(0);
                 taillightsOff();
-                SetBrakeTorque((object)50);
+                SetBrakeTorque(50);
             }
             else if (gameplayControl.END || gameplayControl.START)
             {
-                SetMotorTorque((float)0);
+                SetMotorTorque(0);
                 taillightsOn();
-                SetBrakeTorque((object)50);
+                SetBrakeTorque(50);
             }
             else if (Input.acceleration.x > 0.1f || Input.acceleration.x < -0.1f)
             {
@@ -208,23 +208,23 @@ public class carControl : MonoBehaviour
             }
             else
             {
-                wfl.steerAngle = (float)0;
-                wfr.steerAngle = (float)0;
+                wfl.steerAngle = 0;
+                wfr.steerAngle = 0;
             }
         }
         else if (DATA.optSteerMode == 2)
         {
             if (gameplayControl.FAIL || gameplayControl.noCONTROL)
             {
-                SetMotorTorque((float)0);
+                SetMotorTorque(0);
                 taillightsOff();
-                SetBrakeTorque((object)50);
+                SetBrakeTorque(50);
             }
             else if (gameplayControl.END || gameplayControl.START)
             {
-                SetMotorTorque((float)0);
+                SetMotorTorque(0);
                 taillightsOn();
-                SetBrakeTorque((object)50);
+                SetBrakeTorque(50);
             }
             else if (Input.GetAxis("Horizontal") == 1 || (TR && !TL))
             {
@@ -250,8 +250,8 @@ public class carControl : MonoBehaviour
                 // toward centre by 4 degrees per tick.
                 if (wfl.steerAngle < 5f && wfl.steerAngle > -5f)
                 {
-                    wfl.steerAngle = (float)0;
-                    wfr.steerAngle = (float)0;
+                    wfl.steerAngle = 0;
+                    wfr.steerAngle = 0;
                 }
                 else if (wfl.steerAngle > 0)
                 {
@@ -350,11 +350,10 @@ public class carControl : MonoBehaviour
     public  virtual void engineSound(float v)
     {
         float a;
-        a = default(float);
         if (v < 0)
-            a = (v * -1);
+            a = v * -1;
         else
-            a = (v);
+            a = v;
         if (gameplayControl.noCONTROL || gameplayControl.PAUSE)
             engineAudio.volume = 0;
         else
@@ -426,7 +425,7 @@ public class carControl : MonoBehaviour
         if (other.gameObject.tag== "FAILR")
         {
             GetComponent<Rigidbody>().velocity = Vector3.zero;
-            SetMotorTorque((float)0);
+            SetMotorTorque(0);
             transform.rotation = resetPoint[lastResetPoint].transform.rotation;
             transform.position = resetPoint[lastResetPoint].transform.position;
         }
@@ -522,7 +521,7 @@ public class carControl : MonoBehaviour
     public  virtual void resetCar()
     {
         GetComponent<Rigidbody>().velocity = Vector3.zero;
-        SetMotorTorque((float)0);
+        SetMotorTorque(0);
         transform.position = resetPoint[lastResetPoint].transform.position;
         transform.rotation = resetPoint[lastResetPoint].transform.rotation;
     }

@@ -23,6 +23,6 @@ public class gameload : MonoBehaviour
     public  virtual void OnGUI()
     {
         GUI.skin = menuSkin;
-        GUI.Label(new Rect((float)(Screen.width / 3), (float)(Screen.height / 3), (float)(Screen.width / 3), (float)(Screen.width / 5)), "LOADING...");
+        GUI.Label(new Rect(Screen.width / 3, Screen.height / 3, Screen.width / 3, Screen.width / 5), "LOADING...");
     }
 }

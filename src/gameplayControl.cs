@@ -326,7 +326,7 @@ public AudioSource  audioMusic  = null;
         if (levelType == "prop") {
             // Tournament stages with a non-zero tournament id force one fixed car instead of the
             // player's choice.
-            if (Equals(Prop.pTournamentID, 0)) {
+            if (Prop.pTournamentID == 0) {
                 Instantiate(Resources.Load(DATA.carToLoad), firstRP.position, firstRP.rotation);
             }
             else {

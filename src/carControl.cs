@@ -91,13 +91,13 @@ public class carControl : MonoBehaviour
         // Room for checkpoint numbers 0 to 9. Every object tagged resetPoint must have a num in
         // that range.
         resetPoint = new UnityEngine.Transform[10];
-        var aaa = GameObject.FindGameObjectsWithTag("resetPoint");
+        var rpObjects = GameObject.FindGameObjectsWithTag("resetPoint");
         rpCount = 0;
-        global::resetPoint[] rps = new global::resetPoint[aaa.Length];
-        for(int i=0;i<aaa.Length;i++)
+        global::resetPoint[] rps = new global::resetPoint[rpObjects.Length];
+        for(int i=0;i<rpObjects.Length;i++)
         {
-            rps[i] = (global::resetPoint)aaa[i].gameObject.GetComponent("resetPoint");
-            resetPoint[rps[i].num] = aaa[i].transform;
+            rps[i] = (global::resetPoint)rpObjects[i].gameObject.GetComponent("resetPoint");
+            resetPoint[rps[i].num] = rpObjects[i].transform;
             rpCount++;
         }
         CameraSwingman.heightAdjust = 0;
@@ -309,24 +309,24 @@ public class carControl : MonoBehaviour
         }
     }
 
-    public  virtual void SetMotorTorque(float ldt)
+    public  virtual void SetMotorTorque(float motorTorque)
     {
-        wrl.motorTorque = ldt;
-        wrr.motorTorque = ldt;
-        wfl.motorTorque = ldt;
-        wfr.motorTorque = ldt;
+        wrl.motorTorque = motorTorque;
+        wrr.motorTorque = motorTorque;
+        wfl.motorTorque = motorTorque;
+        wfr.motorTorque = motorTorque;
     }
 
     /// <summary>
     /// The argument is boxed and unboxed as a single, so callers must pass a float or an int
     /// constant.
     /// </summary>
-    public  virtual void SetBrakeTorque(object lbt)
+    public  virtual void SetBrakeTorque(object brakeTorque)
     {
-        wfl.brakeTorque = RuntimeServices.UnboxSingle(lbt);
-        wfr.brakeTorque = RuntimeServices.UnboxSingle(lbt);
-        wrl.brakeTorque = RuntimeServices.UnboxSingle(lbt);
-        wrr.brakeTorque = RuntimeServices.UnboxSingle(lbt);
+        wfl.brakeTorque = RuntimeServices.UnboxSingle(brakeTorque);
+        wfr.brakeTorque = RuntimeServices.UnboxSingle(brakeTorque);
+        wrl.brakeTorque = RuntimeServices.UnboxSingle(brakeTorque);
+        wrr.brakeTorque = RuntimeServices.UnboxSingle(brakeTorque);
     }
 
     public  virtual void taillightsOn()
@@ -397,8 +397,8 @@ public class carControl : MonoBehaviour
                 gameplayControl.lives--;
                 StartCoroutine(autoReset());
             }
-            mine mime=(mine)other.gameObject.GetComponent("mine");
-            StartCoroutine(mime.blowUp());
+            mine hitMine=(mine)other.gameObject.GetComponent("mine");
+            StartCoroutine(hitMine.blowUp());
             explode();
         }
         // The splash and camera lift play on every water contact, even when no life is taken.
@@ -431,11 +431,11 @@ public class carControl : MonoBehaviour
         }
         if (other.gameObject.tag== "resetPoint")
         {
-            global::resetPoint asd=(global::resetPoint)other.gameObject.GetComponent("resetPoint");
+            global::resetPoint rp=(global::resetPoint)other.gameObject.GetComponent("resetPoint");
             // Only a higher checkpoint number is kept, so driving back through an earlier one
             // never moves the respawn point backwards.
-            if (asd.num > lastResetPoint)
-                lastResetPoint = asd.num;
+            if (rp.num > lastResetPoint)
+                lastResetPoint = rp.num;
         }
         if (other.gameObject.tag== "instantBoost")
             StartCoroutine(instantBoost());

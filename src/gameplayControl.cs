@@ -413,11 +413,11 @@ private Prop  propScript  = null;
         // give 500 per checkpoint, so 1000, plus 500·(1 − t/360). rpCount 1 divides by zero. A
         // failure before any checkpoint scores 0.
         if (failed && carScript.lastResetPoint != 0) {
-            int score2 = 2000 / (carScript.rpCount - 1);
-            score = score2 * (carScript.lastResetPoint - 1);
+            int checkpointScore = 2000 / (carScript.rpCount - 1);
+            score = checkpointScore * (carScript.lastResetPoint - 1);
             t *= 10;
             if (!(t >= 3600)) {
-                score += (int)(score2 - ((score2 * t) / 3600));
+                score += (int)(checkpointScore - ((checkpointScore * t) / 3600));
             }
         }
         else {

@@ -16,47 +16,47 @@ public class GUIright : MonoBehaviour
 				GetComponent<GUITexture>().pixelInset = new Rect (0, 0, Screen.width / 8, Screen.width / 8);
 				// One button width plus 10 from the right edge, leaving a 10-pixel gap past the
 				// left button. At width 800: 400-100-10 = 290.
-				int i = Screen.width / 2 - Screen.width / 8 - 10;
-				Rect r = GetComponent<GUITexture>().pixelInset;
-				(r).x = i;
-				GetComponent<GUITexture>().pixelInset = r;
-				int t = -Screen.height / 2 + 10;
-				Rect v = GetComponent<GUITexture>().pixelInset;
-				(v).y = t;
-				GetComponent<GUITexture>().pixelInset = v;
+				int x = Screen.width / 2 - Screen.width / 8 - 10;
+				Rect xx = GetComponent<GUITexture>().pixelInset;
+				(xx).x = x;
+				GetComponent<GUITexture>().pixelInset = xx;
+				int y = -Screen.height / 2 + 10;
+				Rect yy = GetComponent<GUITexture>().pixelInset;
+				(yy).y = y;
+				GetComponent<GUITexture>().pixelInset = yy;
 			} else {
 				// Fixed offset for narrow screens, 110 left of the right edge.
-				int i = Screen.width / 2 - 110;
-				Rect r = GetComponent<GUITexture>().pixelInset;
-				(r).x = i;
-				GetComponent<GUITexture>().pixelInset = r;
-				int t = -Screen.height / 2 + 10;
-				Rect v = GetComponent<GUITexture>().pixelInset;
-				(v).y = t;
-				GetComponent<GUITexture>().pixelInset = v;
+				int x = Screen.width / 2 - 110;
+				Rect xx = GetComponent<GUITexture>().pixelInset;
+				(xx).x = x;
+				GetComponent<GUITexture>().pixelInset = xx;
+				int y = -Screen.height / 2 + 10;
+				Rect yy = GetComponent<GUITexture>().pixelInset;
+				(yy).y = y;
+				GetComponent<GUITexture>().pixelInset = yy;
 			}
 		} else {
 			if (Screen.width > 500) {
 				GetComponent<GUITexture>().pixelInset = new Rect (0, 0, Screen.width / 8, Screen.width / 8);
 				// One button width plus 10 right of the left edge, just right of the left button.
 				// At width 800: -400+100+10 = -290.
-				int w = -Screen.width / 2 + Screen.width / 8 + 10;
-				Rect x = GetComponent<GUITexture>().pixelInset;
-				(x).x = w;
-				GetComponent<GUITexture>().pixelInset = x;
+				int x = -Screen.width / 2 + Screen.width / 8 + 10;
+				Rect xx = GetComponent<GUITexture>().pixelInset;
+				(xx).x = x;
+				GetComponent<GUITexture>().pixelInset = xx;
 				int y = -Screen.height / 2 + 10;
-				Rect z = GetComponent<GUITexture>().pixelInset;
-				(z).y = y;
-				GetComponent<GUITexture>().pixelInset = z;
+				Rect yy = GetComponent<GUITexture>().pixelInset;
+				(yy).y = y;
+				GetComponent<GUITexture>().pixelInset = yy;
 			} else {
-				int w = -Screen.width / 2 + 110;
-				Rect x = GetComponent<GUITexture>().pixelInset;
-				(x).x = w;
-				GetComponent<GUITexture>().pixelInset = x;
+				int x = -Screen.width / 2 + 110;
+				Rect xx = GetComponent<GUITexture>().pixelInset;
+				(xx).x = x;
+				GetComponent<GUITexture>().pixelInset = xx;
 				int y = -Screen.height / 2 + 10;
-				Rect z = GetComponent<GUITexture>().pixelInset;
-				(z).y = y;
-				GetComponent<GUITexture>().pixelInset = z;
+				Rect yy = GetComponent<GUITexture>().pixelInset;
+				(yy).y = y;
+				GetComponent<GUITexture>().pixelInset = yy;
 			}
 		}
 		// Hidden unless steering mode 2 is chosen.

@@ -14,49 +14,49 @@ public class GUIup : MonoBehaviour
 		if (DATA.optSteerPos == 1) {
 			if (Screen.width > 500) {
 				GetComponent<GUITexture>().pixelInset = new Rect (0, 0, Screen.width / 8, Screen.width / 8);
-				int i = -Screen.width / 2 + 10;
-				Rect r = GetComponent<GUITexture>().pixelInset;
-				(r).x = i;
-				GetComponent<GUITexture>().pixelInset = r;
+				int x = -Screen.width / 2 + 10;
+				Rect xx = GetComponent<GUITexture>().pixelInset;
+				(xx).x = x;
+				GetComponent<GUITexture>().pixelInset = xx;
 				// Raised one button width plus 20 above the bottom edge. Narrow screens use the
 				// same formula, so their height still scales with width.
-				int t = -Screen.height / 2 + Screen.width / 8 + 20;
-				Rect v = GetComponent<GUITexture>().pixelInset;
-				(v).y = t;
-				GetComponent<GUITexture>().pixelInset = v;
+				int y = -Screen.height / 2 + Screen.width / 8 + 20;
+				Rect yy = GetComponent<GUITexture>().pixelInset;
+				(yy).y = y;
+				GetComponent<GUITexture>().pixelInset = yy;
 			} else {
-				int i = -Screen.width / 2 + 10;
-				Rect r = GetComponent<GUITexture>().pixelInset;
-				(r).x = i;
-				GetComponent<GUITexture>().pixelInset = r;
-				int t = -Screen.height / 2 + Screen.width / 8 + 20;
-				Rect v = GetComponent<GUITexture>().pixelInset;
-				(v).y = t;
-				GetComponent<GUITexture>().pixelInset = v;
+				int x = -Screen.width / 2 + 10;
+				Rect xx = GetComponent<GUITexture>().pixelInset;
+				(xx).x = x;
+				GetComponent<GUITexture>().pixelInset = xx;
+				int y = -Screen.height / 2 + Screen.width / 8 + 20;
+				Rect yy = GetComponent<GUITexture>().pixelInset;
+				(yy).y = y;
+				GetComponent<GUITexture>().pixelInset = yy;
 			}
 		} else {
 			if (Screen.width > 500) {
 				GetComponent<GUITexture>().pixelInset = new Rect (0, 0, Screen.width / 8, Screen.width / 8);
 				// One button width plus 10 in from the right edge. At width 800: 400-100-10 = 290.
-				int w = Screen.width / 2 - Screen.width / 8 - 10;
-				Rect x = GetComponent<GUITexture>().pixelInset;
-				(x).x = w;
-				GetComponent<GUITexture>().pixelInset = x;
+				int x = Screen.width / 2 - Screen.width / 8 - 10;
+				Rect xx = GetComponent<GUITexture>().pixelInset;
+				(xx).x = x;
+				GetComponent<GUITexture>().pixelInset = xx;
 				int y = -Screen.height / 2 + 20 + Screen.width / 8;
-				Rect z = GetComponent<GUITexture>().pixelInset;
-				(z).y = y;
-				GetComponent<GUITexture>().pixelInset = z;
+				Rect yy = GetComponent<GUITexture>().pixelInset;
+				(yy).y = y;
+				GetComponent<GUITexture>().pixelInset = yy;
 			} else {
-				int w = Screen.width / 2 - 110;
-				Rect x = GetComponent<GUITexture>().pixelInset;
-				(x).x = w;
-				GetComponent<GUITexture>().pixelInset = x;
+				int x = Screen.width / 2 - 110;
+				Rect xx = GetComponent<GUITexture>().pixelInset;
+				(xx).x = x;
+				GetComponent<GUITexture>().pixelInset = xx;
 				// Narrow screens with the other layout use a fixed 110 above the bottom edge
 				// instead of a width-based height.
 				int y = -Screen.height / 2 + 110;
-				Rect z = GetComponent<GUITexture>().pixelInset;
-				(z).y = y;
-				GetComponent<GUITexture>().pixelInset = z;
+				Rect yy = GetComponent<GUITexture>().pixelInset;
+				(yy).y = y;
+				GetComponent<GUITexture>().pixelInset = yy;
 			}
 		}
 	}

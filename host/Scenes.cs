@@ -150,7 +150,7 @@ public static class Scenes
         GameObject car = GameObject.FindGameObjectWithTag("playerCar");
         if (car == null || Time.deltaTime == 0)
             return;
-        carControl control = (carControl)car.GetComponent(typeof(carControl));
+        carControl control = car.GetComponent<carControl>();
         foreach (WheelCollider wheel in new WheelCollider[] { control.wfl, control.wfr, control.wrl, control.wrr })
         {
             wheel.rpm += wheel.motorTorque / 2;

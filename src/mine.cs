@@ -9,7 +9,7 @@ public class mine : MonoBehaviour
     /// </summary>
     public virtual IEnumerator blowUp()
     {
-        ((ParticleSystem)GetComponent(typeof(ParticleSystem))).Play();
+        GetComponent<ParticleSystem>().Play();
         yield return new WaitForSeconds(1f);
         UnityEngine.Object.Destroy(gameObject);
     }

@@ -1,5 +1,5 @@
-// One short test for each job in shared/JOBS.md, in its order, through the game's own scripts
-// in the host's scenes.
+// One short test for each thing the game offers, through the game's own scripts in the host's
+// scenes.
 using UnityEngine;
 using Xunit;
 
@@ -9,7 +9,7 @@ public class JobTests : Play
     public void BootScreenShowsLoadingThenLoadsMainMenu()
     {
         Load("boot");
-        Assert.Equal(40, ((gameload)GameObject.Find("gameload").GetComponent(typeof(gameload))).menuSkin.label.fontSize);
+        Assert.Equal(40, GameObject.Find("gameload").GetComponent<gameload>().menuSkin.label.fontSize);
         Assert.True(Shows("LOADING..."));
         Engine.Frames(10);
         Assert.Equal("mainMenu", Application.loadedLevelName);
@@ -40,9 +40,9 @@ public class JobTests : Play
     public void ButtonsArePlacedAndHoldTheCarsFlagsWhileTouched()
     {
         Start("level1");
-        Assert.Equal(new Rect(180, -230, 100, 100), ((GUITexture)GameObject.Find("btnLeft").GetComponent("GUITexture")).pixelInset);
-        Assert.Equal(new Rect(290, -230, 100, 100), ((GUITexture)GameObject.Find("btnRight").GetComponent("GUITexture")).pixelInset);
-        Assert.Equal(new Rect(-390, -120, 100, 100), ((GUITexture)GameObject.Find("btnUp").GetComponent("GUITexture")).pixelInset);
+        Assert.Equal(new Rect(180, -230, 100, 100), GameObject.Find("btnLeft").GetComponent<GUITexture>().pixelInset);
+        Assert.Equal(new Rect(290, -230, 100, 100), GameObject.Find("btnRight").GetComponent<GUITexture>().pixelInset);
+        Assert.Equal(new Rect(-390, -120, 100, 100), GameObject.Find("btnUp").GetComponent<GUITexture>().pixelInset);
         Input.touches = new[] { new Touch { position = new Vector2(750, 50) }, new Touch { position = new Vector2(50, 170) } };
         Engine.Frames(2);
         Assert.True(Car.TR && Car.FW && !Car.TL);

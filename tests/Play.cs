@@ -51,7 +51,7 @@ public abstract class Play
     }
 
     protected static carControl Car { get { return GUIup.playerCar(); } }
-    protected static gameplayControl Control { get { return (gameplayControl)GameObject.Find("GENERAL").GetComponent(typeof(gameplayControl)); } }
+    protected static gameplayControl Control { get { return GameObject.Find("GENERAL").GetComponent<gameplayControl>(); } }
 
     /// <summary>The car drives into the named trigger.</summary>
     protected static void Hit(string trigger)

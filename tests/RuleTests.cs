@@ -192,8 +192,8 @@ public class RuleTests : Play
         Start("level1");
         GameObject left = Engine.objects.Find(o => o.name == "btnLeft");
         Assert.False(left.activeSelf);
-        Assert.Equal(new Rect(-190, -230, 64, 64), ((GUITexture)left.GetComponent("GUITexture")).pixelInset);
-        Assert.Equal(new Rect(90, -130, 64, 64), ((GUITexture)GameObject.Find("btnUp").GetComponent("GUITexture")).pixelInset);
+        Assert.Equal(new Rect(-190, -230, 64, 64), left.GetComponent<GUITexture>().pixelInset);
+        Assert.Equal(new Rect(90, -130, 64, 64), GameObject.Find("btnUp").GetComponent<GUITexture>().pixelInset);
         Input.touches = new[] { new Touch { position = new Vector2(20, 20) } };
         Engine.Frame();
         Assert.False(Car.TL);

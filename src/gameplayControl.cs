@@ -388,8 +388,9 @@ private Prop  propScript  = null;
         // window is open.
         if (!(PAUSE || END || START || FAIL || !started || finished)) {
             gameTime += Time.deltaTime;
-            minutes = (int)(Mathf.Round(gameTime * 10) / 600);
-            seconds = Mathf.Round(gameTime * 10) / 10 % 60;
+            float tenths = Mathf.Round(gameTime * 10);
+            minutes = (int)(tenths / 600);
+            seconds = tenths / 10 % 60;
             // Rounds to tenths. Example: 75.34 s gives minutes 1 and seconds 15.3, shown as
             // "1:15.3"; 65.0 s shows "1:05.0".
             seconds = Mathf.Round(seconds * 10) / 10;
